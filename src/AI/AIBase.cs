@@ -1,0 +1,4 @@
+namespace AI {
+    public class AIBase {
+    }
+}

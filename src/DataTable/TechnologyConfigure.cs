@@ -1,0 +1,7 @@
+namespace DataTable
+{
+    public class TechnologyConfigure
+    {
+        public int[] NeedPoints;
+    }
+}

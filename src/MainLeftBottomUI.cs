@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MainLeftBottomUI : BaseUI
+{
+    public Transform FaceBookRewardTrans;
+}
