@@ -19,7 +19,7 @@ public static class Game
         foreach (var type in typeof(GameStart).Assembly.GetTypes())
             type.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
         PlayerPrefs.DeleteAll();
-        var path = Path.GetTempFileName();
+        var path = Application.dataPath + "/TestBigDB.json";
         File.WriteAllText(path, "{" + tables + "}");
         Environment.SetEnvironmentVariable("PLAYERIO_BIGDB", path);
         Environment.SetEnvironmentVariable("FB_USER_ID", facebookUserId);
