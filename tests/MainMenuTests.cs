@@ -106,8 +106,14 @@ public class MainMenuTests
         Assert.All(new[] { "PopUpVIPUI", "TechnologyUI", "PlayerProfileUI", "PopUpVideoUI", "PopUpFreeCoinsUI" }, name => Assert.True(Game.IsOpen(name)));
         Assert.False(Game.IsOpen("Loading"));
         Assert.Empty(Game.Output(ui.OnPressFreeCoinsHandler));
-        ui = Game.Start(Game.Tables.Replace(",'PlayerCups':{}", ""));
-        ui.OnPressRoleInfoHandler();
+        ui = Game.Start(Game.Tables);
+        var db = Game.Db();
+        db.Remove("UserBase");
+        File.WriteAllText(Environment.GetEnvironmentVariable("PLAYERIO_BIGDB"), db.ToString());
+        ui.OnPressTalentHandler();
+        Assert.True(Game.IsOpen("TechnologyUI"));
+        ui.OnPressVIPHandler();
+        Assert.False(Game.IsOpen("PopUpVIPUI"));
         var warnning = Game.UI<WarnningUI>("WarnningUI");
         var language = JsonManager.Instance.languageConfigure;
         Assert.Equal((language[490], language[608]), (warnning.title.text, warnning.content.text));
