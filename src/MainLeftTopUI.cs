@@ -420,12 +420,12 @@ public class MainLeftTopUI : BaseUI
 
     #region technology
     /// <summary>
-    /// TotalPoint becomes the largest next-level cost across all technologies and is never reset,
-    /// so it can only grow between calls. The talent badge shows when the unspent points (Last)
-    /// cover that cost.
+    /// TotalPoint becomes the largest next-level cost across all technologies. The talent badge
+    /// shows when the unspent points (Last) cover that cost.
     /// </summary>
     public void RefreshReadIcon()
     {
+        TotalPoint = 0;
         for (var i = 0;i < JsonManager.Instance.technologyConfigure.Count;i++)
         {
 

@@ -51,7 +51,8 @@ public class NotificationPushHelper
 	public void Init(){
 	}
 	public void OnResume(){
-		m_ANObj.CallStatic ("OnResume");
+		if (InitNotificator ())
+			m_ANObj.CallStatic ("OnResume");
 	}
 
 	void CancelNotification(int id)

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using AI;
 using com.jyk.androidpush.unityplugin;
 using PlayerIOClient;
@@ -20,6 +21,8 @@ public class PartsTests
         Assert.Equal(new[] { "com.a", "com.b" }, helper.GetPackageNameList());
         Assert.True(helper.PackageInstalled("com.b"));
         Assert.False(helper.PackageInstalled("com.c"));
+        // As after a failed load: OnResume loads the plug-in again.
+        typeof(NotificationPushHelper).GetField("m_ANObj", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(helper, null);
         var output = Game.Output(() =>
         {
             helper.OnResume();
