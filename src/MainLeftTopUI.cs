@@ -39,26 +39,26 @@ public class MainLeftTopUI : BaseUI
     /// Waits one second before each batch after the first, so successive key deletions against the
     /// same table are spaced out.
     /// </summary>
-    public IEnumerator https(List<string> sss, string tableName, int start)
+    public IEnumerator WaitAndDeleteBatch(List<string> keys, string tableName, int start)
     {
         yield return new WaitForSeconds(1f);
-        delectsTa(sss, tableName, start);
+        DeleteBatch(keys, tableName, start);
     }
 
     /// <summary>
-    /// Deletes up to 500 keys from sss starting at index start, then schedules the next batch from
+    /// Deletes up to 500 of keys starting at index start, then schedules the next batch from
     /// the index after the last one taken. Example: 1200 keys run as 0..499, 500..999, 1000..1199,
     /// then a call with start 1200 collects nothing and stops.
     /// </summary>
-    private void delectsTa(List<string> sss, string tableName, int start)
+    private void DeleteBatch(List<string> keys, string tableName, int start)
     {
-        var pops = new List<string>();
+        var batch = new List<string>();
         var temp = 0;
         for (var i = start; i < start + 500; i++)
         {
-            if (i >= sss.Count)
+            if (i >= keys.Count)
                 break;
-            pops.Add(sss[i]);
+            batch.Add(keys[i]);
             temp = i;
         }
         // temp is the last index added, so after this increment it is the start of the next batch.
@@ -66,23 +66,23 @@ public class MainLeftTopUI : BaseUI
 
         // An empty batch ends the chain; this is the only exit, so a start past the end of the
         // list stops the recursion.
-        if (pops.Count == 0)
+        if (batch.Count == 0)
         {
             return;
         }
-        DataManager.Instance.Client.BigDB.DeleteKeys(tableName, pops.ToArray(), () =>
+        DataManager.Instance.Client.BigDB.DeleteKeys(tableName, batch.ToArray(), () =>
         {
             Debug.Log(tableName + "delect success" + temp);
 
-            StartCoroutine(https(sss, tableName, temp));
+            StartCoroutine(WaitAndDeleteBatch(keys, tableName, temp));
         }, error =>
         {
             Debug.Log(tableName + "error:" + error.Message);
 
             // A failed batch is not retried; the chain moves on to the next batch and the failed
             // keys are appended to the text file instead.
-            StartCoroutine(https(sss, tableName, temp));
-            writeTofileList(pops, false);
+            StartCoroutine(WaitAndDeleteBatch(keys, tableName, temp));
+            writeTofileList(batch, false);
         });
     }
 
@@ -95,7 +95,7 @@ public class MainLeftTopUI : BaseUI
         Debug.Log("sidList.Count:" + sidList.Count + ",galdarenSidList.Count:" + galdarenSidList.Count + ",zhandan.Count:" +
                   zhangdanlist.Count);
 
-        delectsTa(zhangdanlist, "PurchaseOrder", 0);
+        DeleteBatch(zhangdanlist, "PurchaseOrder", 0);
     }
 
     /// <summary>
