@@ -235,7 +235,6 @@ public class MainLeftTopUI : BaseUI
         progress.value = (float)
             (PlayerDataManager.Instance.currRoledata.userbase.Exp -
              MathHelper.Instance.GetExpByLevel(PlayerDataManager.Instance.currRoledata.userbase.Level - 1))/
-                         (float)
                              (MathHelper.Instance.GetExpByLevel(PlayerDataManager.Instance.currRoledata.userbase.Level) -
                               MathHelper.Instance.GetExpByLevel(PlayerDataManager.Instance.currRoledata.userbase.Level - 1));
 
@@ -481,8 +480,7 @@ public class MainLeftTopUI : BaseUI
                 // a step of 10, NeedPoint becomes 5.
                 if (points + NeedPoint > 60)
                 {
-                    int RealNeedPoint = 60 - points;
-                    NeedPoint = RealNeedPoint;
+                    NeedPoint = 60 - points;
                 }
                 else
                 {
